@@ -119,17 +119,16 @@ public class GameProgress
     public string GetData()
     {
         Ini();
-        string file = string.Empty;
         XmlSerializer formatter = new XmlSerializer(typeof(GameProgress));
-        Stream fstream = new FileStream(file, FileMode.Create);
+        StringWriter fstream = new StringWriter();
         formatter.Serialize(fstream, this);
         fstream.Close();
-        return file;
+        return fstream.ToString();
     }
     public void SetData(string filename)
     {
         XmlSerializer formatter = new XmlSerializer(typeof(GameProgress));
-        FileStream fstream = new FileStream(filename, FileMode.Open);
+        StringReader fstream = new StringReader(filename);
         XmlReader read = XmlReader.Create(fstream);
         GameProgress g = (GameProgress)formatter.Deserialize(read);
         fstream.Close();

@@ -22,6 +22,8 @@ public class MainPlayServises : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+        gmp = new GameProgress();
+        PlayGamesPlatform.Activate();
     }
 
     // Update is called once per frame
