@@ -24,7 +24,14 @@ public static class Host
         string line;
         while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
         {
-            Do(line);
+            try
+            {
+                Do(line);
+            }
+            catch (FormatException)
+            {
+                Console.WriteLine("A number is missing: slide X V, wait S");
+            }
         }
         PlayerPrefs.Save();
     }
