@@ -40,7 +40,10 @@ public static class Scenes
         {
             b.onClick.AddPersistentListener(call);
         }
-        Label("Label", go.transform, label);
+        if (label != null)
+        {
+            Label("Label", go.transform, label);
+        }
         return b;
     }
 
@@ -151,11 +154,12 @@ public static class Scenes
         all[3] = LabelOf(Tap("ShopButton", canvas, "", options.OpenShop));
         all[4] = LabelOf(Tap("SpiritBoxButton", canvas, "", options.OpenGMSpBox));
         all[5] = LabelOf(Tap("RouletteButton", canvas, "", options.OpenRuletka));
-        options.FlashLight = Tap("FlashLight", canvas, "", options.FlashLightOn).gameObject;
+        options.FlashLight = Tap("FlashLight", canvas, null, options.FlashLightOn).gameObject;
+        options.FlashLight.GetComponent<Image>().sprite = Resources.Load<Sprite>("Настройки/FLESh");
         alt.ScullsTEXT.Add(Label("SkullsLabel", canvas));
         player.monetTxt.Add(Label("Skulls", canvas));
-        uab.button = Tap("GetPrize", canvas, "");
-        uab.button2 = Tap("GetPrize2", canvas, "");
+        uab.button = Tap("GetPrize", canvas, null);
+        uab.button2 = Tap("GetPrize2", canvas, null);
 
         GameObject rituals = Obj("Rituals", canvas, false);
         options.Rituals = rituals;
@@ -277,9 +281,11 @@ public static class Scenes
         gmp.Screen = Obj("Screen", spiritbox.transform, false);
         gmp.FMvalue = Label("FM", gmp.Screen.transform);
         gmp.GMPText = Label("Word", gmp.Screen.transform);
-        gmp.ButtonOn = Tap("Power", spiritbox.transform, "", gmp.ScreenOn).gameObject;
+        gmp.ButtonOn = Tap("Power", spiritbox.transform, null, gmp.ScreenOn).gameObject;
+        gmp.ButtonOn.GetComponent<Image>().sprite = Resources.Load<Sprite>("Spirit box/павер2");
         gmp.Lamp = Obj("Lamp", spiritbox.transform, false);
-        gmp.IMGsound = Tap("SoundButton", spiritbox.transform, "", gmp.SoundOn).gameObject;
+        gmp.IMGsound = Tap("SoundButton", spiritbox.transform, null, gmp.SoundOn).gameObject;
+        gmp.IMGsound.GetComponent<Image>().sprite = Resources.Load<Sprite>("Spirit box/аудио оф");
         gmp.Volume = Slide("BoxVolume", spiritbox.transform);
         Tap("CloseSpiritBox", box.transform, "X", options.CloseGMSpBox);
 

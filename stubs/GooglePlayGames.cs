@@ -48,7 +48,7 @@ namespace GooglePlayGames
 
         public static PlayGamesPlatform Activate()
         {
-            Instance = new PlayGamesPlatform();
+            Instance = Instance ?? new PlayGamesPlatform();
             UnityEngine.Social.Active = Instance;
             return Instance;
         }

@@ -347,11 +347,6 @@ namespace UnityEngine
             prefs[key] = value;
         }
 
-        public static void DeleteAll()
-        {
-            prefs.Clear();
-        }
-
         public static void Load(string path)
         {
             file = path;

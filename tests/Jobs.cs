@@ -19,7 +19,7 @@ public class Jobs : Play
     [Fact]
     public void LaunchLoadsTheMainSceneAndAsksTheLanguageOnlyAtTheFirstLaunch()
     {
-        PlayerPrefs.DeleteAll();
+        PlayerPrefs.Load(prefs);
         Host.Launch();
         Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
         Assert.True(Shows("LanguageChoice"));
@@ -53,16 +53,14 @@ public class Jobs : Play
     [Fact]
     public void SkullsAreKeptBetweenLaunches()
     {
-        string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt");
-        PlayerPrefs.Load(file);
+        PlayerPrefs.Load(prefs);
         Host.Launch();
         Do("tap English");
         Assert.Equal("150", Skulls());
         OpenRitual(Ritual(Safe, 0, 1));
         Assert.Equal("100", Skulls());
         PlayerPrefs.Save();
-        PlayerPrefs.Load(file);
-        File.Delete(file);
+        PlayerPrefs.Load(prefs);
         Host.Launch();
         Assert.Equal("100", Skulls());
         Assert.Equal("Rituals", Label("RitualsButton"));
@@ -225,19 +223,27 @@ public class Jobs : Play
     }
 
     [Fact]
-    public void TheProgressIsSavedToTheCloudAndLoadedBack()
+    public void TheProgressIsSavedToTheCloudAndLoadedBackAtTheNextLaunch()
     {
         PlayerPrefs.SetInt("Money", 500);
         Host.Launch();
-        OpenRitual(Ritual(Safe, 0, 1));
         Do("tap SettingsButton");
-        Assert.False(Find("Save").GetComponent<Button>().interactable);
-        Do("tap SignIn", "tap Save", "tap CloseOptions");
+        Assert.False(Find("Load").GetComponent<Button>().interactable);
+        Do("tap SignIn", "tap Load");
+        Assert.Equal("Сохранений нет", Text("Cloud/Title"));
+        Do("tap OK", "tap CloseOptions");
+        OpenRitual(Ritual(Safe, 0, 1));
+        Do("tap SettingsButton", "tap Save");
+        Assert.False(Shows("Cloud"));
+        Do("tap Save");
+        Assert.Equal("Перезаписать файл?", Text("Cloud/Title"));
+        Assert.Contains("Skulls = 450\n", Text("Cloud/Content"));
+        Do("tap OK");
+        Host.Launch();
         OpenRitual(Ritual(Safe, 1, 1));
         Assert.Equal("400", Skulls());
-        Do("tap SettingsButton", "tap Load");
+        Do("tap SettingsButton", "tap SignIn", "tap Load");
         Assert.Equal("Загрузить прогресс?", Text("Cloud/Title"));
-        Assert.Contains("Skulls = 450\n", Text("Cloud/Content"));
         Do("tap OK");
         Assert.Equal("450", Skulls());
         string[] grid = Grid("SafeGrid");

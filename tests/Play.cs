@@ -11,10 +11,11 @@ public abstract class Play : IDisposable
 {
     readonly StringWriter console = new StringWriter();
     readonly TextWriter stdout = Console.Out;
+    protected readonly string prefs = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt");
 
     protected Play()
     {
-        PlayerPrefs.DeleteAll();
+        PlayerPrefs.Load(prefs);
         PlayerPrefs.SetInt("FIRSTLAUNCH", 1);
         PlayerPrefs.SetInt("Language", 1);
         Time.timeScale = 1;
@@ -24,6 +25,7 @@ public abstract class Play : IDisposable
     public void Dispose()
     {
         Console.SetOut(stdout);
+        File.Delete(prefs);
     }
 
     protected string Printed

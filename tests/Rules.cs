@@ -124,23 +124,4 @@ public class Rules : Play
         Assert.Equal("日本", Text("Language"));
         Assert.Equal("夜間視力", Text("Filter"));
     }
-
-    [Fact]
-    public void SavingOverACloudSaveAsksFirst()
-    {
-        Host.Launch();
-        Do("tap SettingsButton", "tap SignIn", "tap Save", "tap Save");
-        Assert.Equal("Перезаписать файл?", Text("Cloud/Title"));
-        Assert.Contains("Skulls = 150\n", Text("Cloud/Content"));
-    }
-
-    [Fact]
-    public void LoadWithNothingSavedSaysSo()
-    {
-        Host.Launch();
-        Do("tap SettingsButton", "tap SignIn", "tap Load");
-        Assert.Equal("Сохранений нет", Text("Cloud/Title"));
-        Do("tap OK");
-        Assert.Equal("150", Skulls());
-    }
 }
