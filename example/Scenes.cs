@@ -1,8 +1,6 @@
 // The game's two scenes and its ritual prefabs, as the Unity editor would hold them: the objects, the components
 // and the values that the scripts' public fields, GetComponent and GetChild calls expect, and the calls that the
 // buttons wire. Scenes are not files here, so the start builds them when the engine loads them.
-using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Purchasing;
