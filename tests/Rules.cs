@@ -21,13 +21,15 @@ public class Rules : Play
     }
 
     [Fact]
-    public void TheTwentiethOpenSafeRitualOpensTheDangerousCategoryAndTheNineteenthDoesNot()
+    public void TheTwentiethOpenRitualOfACategoryOpensTheNextAndTheNineteenthDoesNot()
     {
-        for (int i = 0; i < 19; i++)
+        for (int i = 0; i < 20; i++)
         {
-            PlayerPrefs.SetInt("Light" + i, 1);
+            PlayerPrefs.SetInt("Light" + i, i < 19 ? 1 : 0);
+            PlayerPrefs.SetInt("Normal" + i, 1);
         }
         Host.Launch();
+        Assert.Equal(1, Get<Options>().openHardCategory);
         Do("tap RitualsButton", "tap DangerousCategory");
         Assert.True(Shows("DangerousLocked"));
         Do("tap CloseMessage", "tap SafeCategory", "tap " + Ritual("безопасные", 19, 1), "tap OK", "tap CloseSafe", "tap DangerousCategory");
