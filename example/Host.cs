@@ -91,19 +91,9 @@ public static class Host
         Engine.Frame(FrameTime);
     }
 
-    static List<GameObject> Tree(Transform t)
-    {
-        List<GameObject> all = new List<GameObject> { t.gameObject };
-        for (int i = 0; i < t.childCount; i++)
-        {
-            all.AddRange(Tree(t.GetChild(i)));
-        }
-        return all;
-    }
-
     public static List<GameObject> All()
     {
-        return Engine.Objects.Where(go => go.transform.parent == null).SelectMany(go => Tree(go.transform)).ToList();
+        return Engine.Objects.Where(go => go.transform.parent == null).SelectMany(go => Engine.Tree(go.transform)).Select(t => t.gameObject).ToList();
     }
 
     static List<GameObject> Screen()
@@ -124,7 +114,7 @@ public static class Host
     static void Tap(string x)
     {
         Button button = Screen().Select(go => go.GetComponent<Button>()).LastOrDefault(b => b
-            && (b.name == x || Tree(b.transform).Any(go => go.activeInHierarchy && go.GetComponent<Text>() && string.Equals(Shown(go.GetComponent<Text>()), x, StringComparison.OrdinalIgnoreCase))));
+            && (b.name == x || Engine.Tree(b.transform).Any(t => t.gameObject.activeInHierarchy && t.GetComponent<Text>() && string.Equals(Shown(t.GetComponent<Text>()), x, StringComparison.OrdinalIgnoreCase))));
         if (!button)
         {
             Console.WriteLine("No button " + x + " on the screen");

@@ -490,7 +490,7 @@ namespace UnityEngine
             return go;
         }
 
-        static List<Transform> Tree(Transform t)
+        public static List<Transform> Tree(Transform t)
         {
             List<Transform> all = new List<Transform> { t };
             foreach (Transform child in t.children)
