@@ -1,6 +1,6 @@
 // Stand-in for Google Play Games (GooglePlayGames) and Unity's UnityEngine.SocialPlatforms, a sign-in and cloud
 // service that can't be reached here: signing in answers success, and saved games live in memory for the run, one
-// per name, every request answering through its callback at once.
+// per name, every saved-game request answering through its callback in the next frame, as the service does later.
 using System;
 using System.Collections.Generic;
 using GooglePlayGames.BasicApi;
@@ -48,7 +48,11 @@ namespace GooglePlayGames
 
         public static PlayGamesPlatform Activate()
         {
-            Instance = Instance ?? new PlayGamesPlatform();
+            if (Instance == null)
+            {
+                Instance = new PlayGamesPlatform();
+                UnityEngine.Object.DontDestroyOnLoad(new UnityEngine.GameObject("PlayGamesHelperObject").AddComponent<PlayGamesHelperObject>());
+            }
             UnityEngine.Social.Active = Instance;
             return Instance;
         }
@@ -62,6 +66,19 @@ namespace GooglePlayGames
         public void SignOut()
         {
             authenticated = false;
+        }
+    }
+
+    public class PlayGamesHelperObject : UnityEngine.MonoBehaviour
+    {
+        internal static readonly Queue<Action> callbacks = new Queue<Action>();
+
+        void Update()
+        {
+            while (callbacks.Count > 0)
+            {
+                callbacks.Dequeue()();
+            }
         }
     }
 }
@@ -113,18 +130,18 @@ namespace GooglePlayGames.BasicApi.SavedGame
 
         public void OpenWithAutomaticConflictResolution(string filename, DataSource source, ConflictResolutionStrategy resolutionStrategy, Action<SavedGameRequestStatus, ISavedGameMetadata> callback)
         {
-            callback(SavedGameRequestStatus.Success, new Metadata { Description = filename });
+            PlayGamesHelperObject.callbacks.Enqueue(() => callback(SavedGameRequestStatus.Success, new Metadata { Description = filename }));
         }
 
         public void CommitUpdate(ISavedGameMetadata metadata, SavedGameMetadataUpdate updateForMetadata, byte[] updatedBinaryData, Action<SavedGameRequestStatus, ISavedGameMetadata> callback)
         {
             saves[metadata.Description] = updatedBinaryData;
-            callback(SavedGameRequestStatus.Success, metadata);
+            PlayGamesHelperObject.callbacks.Enqueue(() => callback(SavedGameRequestStatus.Success, metadata));
         }
 
         public void ReadBinaryData(ISavedGameMetadata metadata, Action<SavedGameRequestStatus, byte[]> callback)
         {
-            callback(SavedGameRequestStatus.Success, saves.TryGetValue(metadata.Description, out byte[] data) ? data : new byte[0]);
+            PlayGamesHelperObject.callbacks.Enqueue(() => callback(SavedGameRequestStatus.Success, saves.TryGetValue(metadata.Description, out byte[] data) ? data : new byte[0]));
         }
     }
 }

@@ -32,6 +32,11 @@ namespace UnityEngine
 
         public static void Destroy(Object o)
         {
+            Engine.doomed.Add(o);
+        }
+
+        public static void DestroyImmediate(Object o)
+        {
             Engine.Destroy(o);
         }
 
@@ -394,6 +399,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> scene = new List<GameObject>();
         internal static int activeScene = -1, sceneToLoad = -1;
         static bool loading;
+        internal static readonly List<Object> doomed = new List<Object>();
         public static readonly Dictionary<int, Action> scenes = new Dictionary<int, Action>();
         public static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
 
@@ -420,6 +426,14 @@ namespace UnityEngine
                     Send(b, "Update");
                 }
             }
+            foreach (Object o in doomed.ToList())
+            {
+                if (!o.destroyed)
+                {
+                    Destroy(o);
+                }
+            }
+            doomed.Clear();
             if (sceneToLoad >= 0)
             {
                 LoadScene();

@@ -242,10 +242,14 @@ public class Jobs : Play
         Host.Launch();
         OpenRitual(Ritual(Safe, 1, 1));
         Assert.Equal("400", Skulls());
-        Do("tap SettingsButton", "tap SignIn", "tap Load");
+        Do("tap SettingsButton", "tap SignIn", "tap Save");
+        Assert.Equal("Перезаписать файл?", Text("Cloud/Title"));
+        Assert.Contains("Skulls = 450\n", Text("Cloud/Content"));
+        Do("tap CloseMessage", "tap Load");
         Assert.Equal("Загрузить прогресс?", Text("Cloud/Title"));
         Do("tap OK");
         Assert.Equal("450", Skulls());
+        Assert.Equal(1, PlayerPrefs.GetInt("Light"));
         string[] grid = Grid("SafeGrid");
         Assert.Equal("OpenMonster(Clone): " + Ritual(Safe, 0, 1), grid[0]);
         Assert.Equal("CloseMonster(Clone): " + Ritual(Safe, 1, 1), grid[1]);

@@ -18,6 +18,7 @@ public class MainPlayServises : MonoBehaviour
     string mAutoSaveName;
 
     bool m_saving;
+    Action m_loaded;
     string saveString = string.Empty;
     // Use this for initialization
     void Start()
@@ -70,11 +71,12 @@ public class MainPlayServises : MonoBehaviour
         Debug.Log("Merging with existing game progress.");
         MergeWith(str);
     }
-    void LoadFromCloud()
+    void LoadFromCloud(Action loaded)
     {
         Debug.Log("Loading game progress from the cloud.");
 
         m_saving = false;
+        m_loaded = loaded;
 
         // Open the saved game using the Saved Games API.
         ((PlayGamesPlatform)Social.Active).SavedGame.OpenWithAutomaticConflictResolution(m_saveName,
@@ -135,6 +137,7 @@ public class MainPlayServises : MonoBehaviour
         {
             Debug.Log("SaveGameLoaded, success=" + status);
             ProcessCloudData(data);
+            m_loaded();
         }
         else
         {
@@ -184,15 +187,17 @@ public class MainPlayServises : MonoBehaviour
     {
         if (Authenticated)
         {
-            LoadFromCloud();
-            if (gmp.skulls == -1)
+            LoadFromCloud(() =>
             {
-                SaveContinue();
-            }
-            else
-            {
-                MessageSave();
-            }
+                if (gmp.skulls == -1)
+                {
+                    SaveContinue();
+                }
+                else
+                {
+                    MessageSave();
+                }
+            });
         }
         else
         {
@@ -202,15 +207,17 @@ public class MainPlayServises : MonoBehaviour
     {
         if (Authenticated)
         {
-            LoadFromCloud();
-            if (gmp.skulls == -1)
+            LoadFromCloud(() =>
             {
-                MessageNotContent();
-            }
-            else
-            {
-                MessageLoad();
-            }
+                if (gmp.skulls == -1)
+                {
+                    MessageNotContent();
+                }
+                else
+                {
+                    MessageLoad();
+                }
+            });
         }
         else
         {

@@ -220,11 +220,11 @@ public class SpawnRituals : MonoBehaviour
         }
         for (int i = 0; i < objclose.Count; i++)
         {
-            Destroy(objclose[i]);
+            DestroyImmediate(objclose[i]);
         }
         for (int i = 0; i < objopen.Count; i++)
         {
-            Destroy(objopen[i]);
+            DestroyImmediate(objopen[i]);
         }
         objopen.Clear();
         objclose.Clear();
