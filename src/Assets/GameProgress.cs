@@ -120,18 +120,18 @@ public class GameProgress
     {
         Ini();
         XmlSerializer formatter = new XmlSerializer(typeof(GameProgress));
-        StringWriter fstream = new StringWriter();
-        formatter.Serialize(fstream, this);
-        fstream.Close();
-        return fstream.ToString();
+        StringWriter writer = new StringWriter();
+        formatter.Serialize(writer, this);
+        writer.Close();
+        return writer.ToString();
     }
-    public void SetData(string filename)
+    public void SetData(string data)
     {
         XmlSerializer formatter = new XmlSerializer(typeof(GameProgress));
-        StringReader fstream = new StringReader(filename);
-        XmlReader read = XmlReader.Create(fstream);
-        GameProgress g = (GameProgress)formatter.Deserialize(read);
-        fstream.Close();
+        StringReader reader = new StringReader(data);
+        XmlReader xmlReader = XmlReader.Create(reader);
+        GameProgress g = (GameProgress)formatter.Deserialize(xmlReader);
+        reader.Close();
         Ini(g);
     }
     public void Load()
@@ -169,9 +169,9 @@ public class GameProgress
         }
         return "Yes";
     }
-    public string CheckCategory(int categoryr)
+    public string CheckCategory(int category)
     {
-        if (categoryr == 0)
+        if (category == 0)
         {
             return "Close";
         }
