@@ -21,13 +21,6 @@ namespace UnityEngine.SocialPlatforms
     }
 }
 
-namespace UnityEngine.SocialPlatforms.GameCenter
-{
-    public class GameCenterPlatform
-    {
-    }
-}
-
 namespace UnityEngine
 {
     public static class Social

@@ -5,7 +5,6 @@ using System;
 using System.Text;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
-using UnityEngine.SocialPlatforms.GameCenter;
 using UnityEngine.UI;
 
 public class MainPlayServises : MonoBehaviour
@@ -175,13 +174,11 @@ public class MainPlayServises : MonoBehaviour
     {
         gmp.Ini();
         saveString = gmp.GetData();
-        byte[] arry = Encoding.UTF8.GetBytes(saveString);
-        return arry;
+        return Encoding.UTF8.GetBytes(saveString);
     }
     string FromBytes(byte[] bytes)
     {
-        string str = Encoding.UTF8.GetString(bytes);
-        return str;
+        return Encoding.UTF8.GetString(bytes);
     }
     public void Save()
     {
@@ -233,12 +230,10 @@ public class MainPlayServises : MonoBehaviour
     }
     void Message(string title)
     {
-        string Tit = title;
-        string Cont = "Прогресс в облаке :\nSkulls = " + gmp.skulls + "\nNo ads = " + gmp.CheckNoads() + "\nX2 Skulls = " +
+        Title.text = title;
+        Content.text = "Прогресс в облаке :\nSkulls = " + gmp.skulls + "\nNo ads = " + gmp.CheckNoads() + "\nX2 Skulls = " +
             gmp.CheckX2() + "\nOpen rituals = " + gmp.CheckOpenRituals() + "\n<<DANGEROUS>> category = " + gmp.CheckCategory(gmp.opennormal) + "\n<<DEATH>> category = " +
             gmp.CheckCategory(gmp.openhard) + "\n";
-        Title.text = Tit;
-        Content.text = Cont;
         ok.onClick.RemoveAllListeners();
         pl.options.OpenMessage(6);
     }
@@ -254,10 +249,8 @@ public class MainPlayServises : MonoBehaviour
     }
     void MessageNotContent()
     {
-        String Tit = "Сохранений нет";
-        string Cont = "Пусто";
-        Title.text = Tit;
-        Content.text = Cont;
+        Title.text = "Сохранений нет";
+        Content.text = "Пусто";
         ok.onClick.RemoveAllListeners();
         pl.options.OpenMessage(6);
     }
