@@ -581,18 +581,18 @@ public class Options : MonoBehaviour
 
     public void CheckNoads()
     {
-        int  x2 = 0;
+        int  noads = 0;
 
         if (PlayerPrefs.HasKey("NOADS"))
         {
-              x2 = PlayerPrefs.GetInt("NOADS");
+              noads = PlayerPrefs.GetInt("NOADS");
         }
 
-        if (x2 == 1)
+        if (noads == 1)
         {
             NoadsButton.interactable = false;
         }
-        uab.ChangeNoAds(x2);
+        uab.ChangeNoAds(noads);
 
     }
     public void CheckX2()
