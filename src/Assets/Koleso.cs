@@ -12,13 +12,13 @@ public class Koleso : MonoBehaviour
     public List<float> AllAngle;
     public List<float> AllAngleChanse;
     public List<float> AllAngleWinSkulls;
-    float time, mod, anglontic;
+    float time, slowdown, angleSpeed;
     bool start;
     public GameObject canterKoleso;
     public Text money;
     int nowid, needid;
-    float chGLO, t2, ty;
-    int courul;
+    float turnedAngle, t2, targetAngle;
+    int spinCount;
     // Use this for initialization
     void Start()
     {
@@ -75,7 +75,7 @@ public class Koleso : MonoBehaviour
     }
     void StartKoleso()
     {
-        chGLO = 0;
+        turnedAngle = 0;
         needid = FindWin();
         start = true;
         float first = Random.Range(3, 5);
@@ -93,32 +93,32 @@ public class Koleso : MonoBehaviour
         }
         res /= 360f;
         countColeso += res;
-        anglontic = (countColeso) / time * 360;
-        mod = anglontic / time;
+        angleSpeed = countColeso / time * 360;
+        slowdown = angleSpeed / time;
         nowid = needid;
-        ty = countColeso * 360;
+        targetAngle = countColeso * 360;
     }
     void tic()
     {
         if (start && time > 0)
         {
             float t = Time.unscaledDeltaTime;
-            anglontic -= mod * t;
-            if (anglontic < 10)
+            angleSpeed -= slowdown * t;
+            if (angleSpeed < 10)
             {
-                anglontic = 20;
+                angleSpeed = 20;
             }
-            t *= anglontic * 2.01f;
-            if (chGLO + t > ty)
+            t *= angleSpeed * 2.01f;
+            if (turnedAngle + t > targetAngle)
             {
-                t = ty - (chGLO);
+                t = targetAngle - turnedAngle;
                 time = 0;
             }
-            chGLO += t;
+            turnedAngle += t;
             canterKoleso.transform.eulerAngles = new Vector3(0, 0, canterKoleso.transform.eulerAngles.z + t);
             if (time <= 0)
             {
-                ty = countColeso * 360 - chGLO;
+                targetAngle = countColeso * 360 - turnedAngle;
                 time = 0;
                 YouWin(needid);
                 start = false;
@@ -156,13 +156,13 @@ public class Koleso : MonoBehaviour
     }
     void YouWin(int id)
     {
-        bool change = pl.CheckMoneyChange((int)AllAngleWinSkulls[id]);
+        pl.CheckMoneyChange((int)AllAngleWinSkulls[id]);
         money.text = ((int)AllAngleWinSkulls[id]).ToString();
         pl.options.OpenMessage(7);
-        courul++;
-        if (courul >= 10)
+        spinCount++;
+        if (spinCount >= 10)
         {
-            courul = 0;
+            spinCount = 0;
             pl.options.uab.ShowVideoNOReaward();
         }
     }
