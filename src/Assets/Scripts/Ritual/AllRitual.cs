@@ -20,7 +20,7 @@ public class AllRitual : MonoBehaviour
 	string patchHard = "Ритуалы/смертельные/";
 	string small = "/маленькая";
 	string big = "/Большая фотка";
-	string name = "/Name";
+	string nameFile = "/Name";
 	string[] content = new string[]{"/Rus","/Eng","/Jpn"};
 	#endregion
 	
@@ -48,8 +48,7 @@ public class AllRitual : MonoBehaviour
 	
 	private void LoadNamePatch()
     {
-		string FileText = string.Empty;
-		FileText = Resources.Load<TextAsset>(patchLight+"NameR").text;
+		string FileText = Resources.Load<TextAsset>(patchLight+"NameR").text;
 		char[] delimiter = new char[] { '\r', '\n' };
 		patchL = FileText.Split(delimiter,System.StringSplitOptions.RemoveEmptyEntries);
 		FileText = Resources.Load<TextAsset>(patchNormal+"NameR").text;
@@ -61,12 +60,12 @@ public class AllRitual : MonoBehaviour
 	private string getNamebyLanguage(string patch)
     {
 		int id = alt.getIDLANGUAGE();
-		string fullText = Resources.Load<TextAsset>(patch+name).text;
+		string fullText = Resources.Load<TextAsset>(patch+nameFile).text;
 		char[] delimiter = new char[] { '\r', '\n' };
-		string[] patch3 = fullText.Split(delimiter,System.StringSplitOptions.RemoveEmptyEntries);
-		if((id < patch3.Length) && (id>=0))
+		string[] names = fullText.Split(delimiter,System.StringSplitOptions.RemoveEmptyEntries);
+		if((id < names.Length) && (id>=0))
 		{
-			return patch3[id];
+			return names[id];
 		}else
 		{
 			return("Non");
