@@ -104,7 +104,7 @@ public class ALLTEXT : MonoBehaviour {
 
 		BuyBut.text = buyTEXT[idlanguage];
 		
-		lch();
+		changeLanguageTexts();
 	}
 	
 	public void nextL()
@@ -141,7 +141,7 @@ public class ALLTEXT : MonoBehaviour {
 		return jpnGlob[id];
 	}
 	
-	private void lch()
+	private void changeLanguageTexts()
     {
 		if(idlanguage == 0)
 		{

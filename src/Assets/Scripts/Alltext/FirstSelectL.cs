@@ -5,7 +5,7 @@ public class FirstSelectL : MonoBehaviour
 	
 	public ALLTEXT alt;
 	
-	private int chk;
+	private int firstLaunch;
 	
     private void Awake()
     {
@@ -26,7 +26,7 @@ public class FirstSelectL : MonoBehaviour
     {
 		if(PlayerPrefs.HasKey("FIRSTLAUNCH"))
 		{
-			chk = PlayerPrefs.GetInt("FIRSTLAUNCH");
+			firstLaunch = PlayerPrefs.GetInt("FIRSTLAUNCH");
 			gameObject.SetActive(false);
 		}
 	}
@@ -53,6 +53,6 @@ public class FirstSelectL : MonoBehaviour
     {
 		gameObject.SetActive(false);
 		PlayerPrefs.SetInt("FIRSTLAUNCH",1);
-		chk=1;
+		firstLaunch=1;
 	}
 }
