@@ -21,7 +21,7 @@ public class GMPBOX : MonoBehaviour
 	public float time;
 	public float timefs;
 	private string nowslovo = string.Empty;
-	private string toch = string.Empty;
+	private string dots = string.Empty;
 	int idword = -1;
 	
     void Start()
@@ -51,9 +51,6 @@ public class GMPBOX : MonoBehaviour
 		Fvalue = Random.Range(60,250);
 		Volume.onValueChanged.AddListener(valuechang);
 		setSlova(alt.GetGMPWords());
-		for(int i =0;i<slova.Length;i++)
-		{
-		}
 		time = Random.Range(5,45);
 	}
 	
@@ -145,7 +142,7 @@ public class GMPBOX : MonoBehaviour
 		idword = -1;
 		GMPText.text = string.Empty;
 		timefs = 0;
-		toch = string.Empty;
+		dots = string.Empty;
 		time = Random.Range(5,40);
 		screen =0;
 		Screen.SetActive(false);
@@ -172,7 +169,7 @@ public class GMPBOX : MonoBehaviour
 				idword = Random.Range(0, slova.Length);
 				nowslovo = slova[idword];
 				GMPText.text = nowslovo;
-				toch = ". ";
+				dots = ". ";
 			}
 			TicFind();
 		}
@@ -184,14 +181,14 @@ public class GMPBOX : MonoBehaviour
 		if(timefs>=1)
 		{
 			timefs = 0;
-			toch+=". ";
-			if(toch.Length > 6)
+			dots+=". ";
+			if(dots.Length > 6)
 			{
-				toch = ". ";
+				dots = ". ";
 			}
 			if(nowslovo == string.Empty)
 			{
-				GMPText.text = nowslovo+toch;
+				GMPText.text = nowslovo+dots;
 			}else
 			{
 				GMPText.text = nowslovo;
