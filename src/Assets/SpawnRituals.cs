@@ -131,20 +131,18 @@ public class SpawnRituals : MonoBehaviour
     {
         string patch = ar.getPatchSmallImg(id, power);
         string name = ar.GetName(id, power);
-        string tt = string.Empty;
         if (patch != string.Empty && name != string.Empty)
         {
-            gm.GetComponent<Ritual>().Initialize(power, id, name, patch, cost, tt, true, scale, ok, nameritual, Countcost, this);
+            gm.GetComponent<Ritual>().Initialize(power, id, name, patch, cost, string.Empty, true, scale, ok, nameritual, Countcost, this);
         }
     }
     public void SetTrigerClose(GameObject gm, int id, string power, int cost)
     {
         string patch = ar.getPatchSmallImg(id, power);
         string name = ar.GetName(id, power);
-        string tt = string.Empty;
         if (patch != string.Empty && name != string.Empty)
         {
-            gm.GetComponent<Ritual>().Initialize(power, id, name, patch, cost, tt, false, scale, ok, nameritual, Countcost, this);
+            gm.GetComponent<Ritual>().Initialize(power, id, name, patch, cost, string.Empty, false, scale, ok, nameritual, Countcost, this);
         }
         else
         {
