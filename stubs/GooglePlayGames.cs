@@ -1,6 +1,7 @@
 // Stand-in for Google Play Games (GooglePlayGames) and Unity's UnityEngine.SocialPlatforms, a sign-in and cloud
 // service that can't be reached here: signing in answers success, and saved games live in memory for the run, one
-// per name, every saved-game request answering through its callback in the next frame, as the service does later.
+// per name, every saved-game request answering through its callback from the helper object's Update, as the
+// service answers later.
 using System;
 using System.Collections.Generic;
 using GooglePlayGames.BasicApi;

@@ -426,14 +426,15 @@ namespace UnityEngine
                     Send(b, "Update");
                 }
             }
-            foreach (Object o in doomed.ToList())
+            while (doomed.Count > 0)
             {
+                Object o = doomed[0];
+                doomed.RemoveAt(0);
                 if (!o.destroyed)
                 {
                     Destroy(o);
                 }
             }
-            doomed.Clear();
             if (sceneToLoad >= 0)
             {
                 LoadScene();
